@@ -540,7 +540,7 @@ public class ManagerScript : MonoBehaviour
         }
         else
         {
-            StartCoroutine(ShowMessage("YOU " + (currentPlayer == 0 ? "GOT" : "LOST") + " <color=#CDC55A>" + targetCardCount.ToString() + "</color> " + inputtedCard.FaceToString().ToUpper() + (targetCardCount == 1 ? string.Empty : "s") + "!", (currentPlayer == 0 ? "From " : "To ") + players[targetPlayerIndex].name, 2, false));
+            StartCoroutine(ShowMessage("YOU " + (currentPlayer == 0 ? "GOT" : "LOST") + " <color=#CDC55A>" + targetCardCount.ToString() + "</color> " + inputtedCard.FaceToString().ToUpper() + (targetCardCount == 1 ? string.Empty : "s") + "!", (currentPlayer == 0 ? "From " + players[targetPlayerIndex].name : "To " + players[currentPlayer].name), 2, false));
             inputtedCard = null;
 
             yield return new WaitForSeconds(0.7f);
