@@ -47,6 +47,7 @@ namespace UnityEngine
                 doomed.Remove(due);
                 DestroyNow(due.gameObject);
             }
+            StopOrphanedCoroutines();
             Input.keysDown.Clear();
             SceneManager.LoadPending();
         }
@@ -131,6 +132,7 @@ namespace UnityEngine
             }
         }
 
+        // The callers stop the destroyed objects' coroutines once, after all their destructions.
         private static void DestroyNow(GameObject gameObject)
         {
             if (gameObject.destroyed)
@@ -140,7 +142,6 @@ namespace UnityEngine
             gameObject.destroyed = true;
             gameObject.transform.parent = null;
             objects.Remove(gameObject);
-            StopOrphanedCoroutines();
         }
 
         // Destroys the whole scene, builds the next one, then wakes it.
@@ -148,6 +149,7 @@ namespace UnityEngine
         {
             foreach (GameObject gameObject in objects.ToArray())
                 DestroyNow(gameObject);
+            StopOrphanedCoroutines();
             doomed.Clear();
             loading = true;
             build();
