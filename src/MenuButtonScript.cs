@@ -53,9 +53,15 @@ public class MenuButtonScript : MonoBehaviour
 
     private IEnumerator ChangeMenu()
     {
-        // Checked again on release because the menu may have changed since the press.
+        // Checked again on release because the menu may have changed since the press; the
+        // ripple is then hidden and reset without changing the menu.
         if (MainMenuScript.currentMenu != "main menu")
+        {
+            c.localScale = Vector3.one;
+            c.gameObject.SetActive(false);
+            growC = false;
             yield break;
+        }
 
         i.color = new Color(0.55f, 0.25f, 0.25f, 1);
         c.localScale = Vector3.one * 25;

@@ -29,6 +29,11 @@ public class JobTests : GameTest
         Assert.Equal("play solo", MainMenuScript.currentMenu);
         Run("click Menu/play solo/Back");
         Assert.Equal("main menu", MainMenuScript.currentMenu);
+        Find("Menu/main menu/Settings").SendMessage("OnMouseDown");
+        Run("click Menu/main menu/Play Solo");
+        Find("Menu/main menu/Settings").SendMessage("OnMouseUp");
+        Run("wait 1");
+        Assert.False(Find("Menu/main menu/Settings/Ripple").activeSelf);
     }
 
     [Fact]
