@@ -26,7 +26,7 @@ public class ResultsScreenScript : MonoBehaviour
 
     public Text finalText;
     public GameObject buttonObject;
-    private Image buttonmImage;
+    private Image buttonImage;
     private CanvasGroup buttonCG;
 
     private bool bringTheGrey, bringTheButton;
@@ -42,7 +42,7 @@ public class ResultsScreenScript : MonoBehaviour
         markerTransforms = new List<Rigidbody>();
 
         buttonCG = buttonObject.GetComponent<CanvasGroup>();
-        buttonmImage = buttonObject.GetComponent<Image>();
+        buttonImage = buttonObject.GetComponent<Image>();
 
         // Only the two-player layout is built; names and scores must each hold at least two
         // entries.
@@ -82,7 +82,7 @@ public class ResultsScreenScript : MonoBehaviour
             // Steps 0.1 per frame, so the button fills in about 10 frames whatever the frame rate.
             buttonVal += 0.1f;
             buttonCG.alpha = buttonVal;
-            buttonmImage.fillAmount = buttonVal;
+            buttonImage.fillAmount = buttonVal;
 
             if (buttonVal >= 0.99f)
             {
