@@ -27,8 +27,8 @@ public class MenuButtonScript : MonoBehaviour
         // frame rate.
         if (growC)
         {
-            if (c.transform.localScale.x < 100)
-                c.transform.localScale += Vector3.one * 3.5f;
+            if (c.localScale.x < 100)
+                c.localScale += Vector3.one * 3.5f;
         }
     }
 
