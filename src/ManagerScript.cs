@@ -131,7 +131,7 @@ public class ManagerScript : MonoBehaviour
 
             // handSize is only the starting capacity; the hand grows freely as cards are taken or
             // drawn.
-            players[i].hand = new System.Collections.Generic.List<Card>(handSize);
+            players[i].hand = new List<Card>(handSize);
         }
         ready = true;
     }
@@ -278,7 +278,7 @@ public class ManagerScript : MonoBehaviour
     private IEnumerator OrganizeCards(Player p, int playerIndex, bool dealing)
     {
         int cardsInHand = p.hand.Count;
-        int clumpCount = 0; ;
+        int clumpCount = 0;
         int clumpDownShift = 0;
 
         //sets clumpBaseIndices to -1
